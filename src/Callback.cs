@@ -1,0 +1,15 @@
+using System.Security.Cryptography;
+
+namespace GoToLightAPI
+{
+    /// <summary>
+    /// Holds the endpoint and credentials for one named callback; the shown code only stores them.
+    /// </summary>
+    public class Callback
+    {
+        public string CallbackName { get; set; }
+        public string URL { get; set; }
+        public string Username { get; set; }
+        public string Password { get; set; }
+    }
+}

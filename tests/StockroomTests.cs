@@ -42,11 +42,13 @@ namespace GoToLightAPI.Tests
             await api.Ok("/AddStockroom/S2");
             await api.Ok("/RenameStockroom/S2/S3");
             await api.Ok("/AssignBCToStockroom/S1/00-11-22-33-44-55");
+            await api.Ok("/AddArea/A1?StockroomName=S3");
             await api.Ok("/RemoveStockroom/S3");
 
             var stockroom = Assert.Single(await api.Get<List<Stockroom>>("/GetStockrooms"));
             Assert.Equal("S1", stockroom.Name);
             Assert.Equal(new[] { "00-11-22-33-44-55" }, stockroom.BC);
+            Assert.Null(Assert.Single(await api.Get<List<Area>>("/GetAreas")).StockroomID);
             Assert.Contains("S1", await api.Error("/AddStockroom/S1"));
             await api.Error("/RenameStockroom/S3/S4");
         }

@@ -64,9 +64,9 @@ namespace GoToLightAPI.Tests
         /// Area A1 (ID 1): LC01 pixels 0 to 9, then LC02 pixels 20 to 29 reversed. K1 at area pixel 12, width 2
         /// (LC02 pixel 27); K2 at area pixel 3 (LC01 pixel 3).
         /// </summary>
-        public async Task AddArea()
+        public async Task AddArea(string stockroom = "")
         {
-            await Ok("/AddArea/A1");
+            await Ok("/AddArea/A1" + stockroom);
             await Ok("/AddNodeToArea/A1/LC01/0/9/0");
             await Ok("/AddNodeToArea/A1/LC02/20/29/1?Reverse=true");
             await Ok("/SetPosition/K1/1/12/2");

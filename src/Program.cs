@@ -21,7 +21,7 @@ namespace GoToLightAPI
             var app = builder.Build();
             using (var db = new SqliteConnection(app.Configuration.GetConnectionString("GoToLight")))
                 db.Execute(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")));
-            app.MapServices(typeof(Program).Assembly);
+            app.MapServices(typeof(Program).Assembly, CallbackService.Notify);
             app.Run();
         }
     }

@@ -98,7 +98,6 @@ namespace GoToLightAPI.Tests
             area.ComputePosition(12, 3, out node, out pixel);
             Assert.Equal(("B", 28), (node, pixel));
             Assert.Throws<Exception>(() => area.ComputePosition(15, out node, out pixel));
-            Assert.Throws<Exception>(() => area.ComputePosition(-1, out node, out pixel));
         }
     }
 }

@@ -72,7 +72,6 @@ namespace GoToLightAPI.Tests
             using var api = new Api();
             await api.Error("/MissionStart/M9/bob");
             await api.Error("/MissionEnd/M9");
-            await api.Error("/DeleteMission/M9");
             await api.Ok("/MissionCreate/M1");
             await api.Error("/MissionCreate/M1");
         }

@@ -12,35 +12,35 @@ namespace GoToLightAPI
     {
         LedControllers Controllers => Resolve<LedControllers>();
 
-        public object Any(ShowOnLedController request) => Light(request.Persistant, request.Delay, request.Duration, () => new[]
+        public object Any(ShowOnLedController request) => TurnOn(request.Persistant, request.Delay, request.Duration, () => new[]
         {
             new Light { LCAddress = request.LCAddress, Pixel = request.Pixel, Width = request.Width, Color = request.Color, Blink = request.Blink, Owner = request.Owner }
         });
 
-        public object Any(HideOnLedController request) => Off(request.Delay, request.Color, request.Owner, () => new[] { Whole(request.LCAddress) });
+        public object Any(HideOnLedController request) => TurnOff(request.Delay, request.Color, request.Owner, () => new[] { Whole(request.LCAddress) });
 
-        public object Any(ShowOnArea request) => Light(request.Persistant, request.Delay, request.Duration, () => new[]
+        public object Any(ShowOnArea request) => TurnOn(request.Persistant, request.Delay, request.Duration, () => new[]
         {
             At(Db.Area(request.AreaID), request.Pixel, request.Width, request.Color, request.Blink, request.Owner)
         });
 
-        public object Any(ShowOnAreaByName request) => Light(request.Persistant, request.Delay, request.Duration, () => new[]
+        public object Any(ShowOnAreaByName request) => TurnOn(request.Persistant, request.Delay, request.Duration, () => new[]
         {
             At(Db.Area(request.AreaName, request.StockroomName), request.Pixel, request.Width, request.Color, request.Blink, request.Owner)
         });
 
-        public object Any(HideOnArea request) => Off(request.Delay, request.Color, request.Owner, () => new[] { At(Db.Area(request.AreaID), request.Pixel, 1, null, false, null) });
+        public object Any(HideOnArea request) => TurnOff(request.Delay, request.Color, request.Owner, () => new[] { At(Db.Area(request.AreaID), request.Pixel, 1, null, false, null) });
 
-        public object Any(HideOnAreaByName request) => Off(request.Delay, request.Color, request.Owner, () => new[]
+        public object Any(HideOnAreaByName request) => TurnOff(request.Delay, request.Color, request.Owner, () => new[]
         {
             At(Db.Area(request.AreaName, request.StockroomName), request.Pixel, 1, null, false, null)
         });
 
-        public object Any(HideColorOnArea request) => Off(request.Delay, request.Color, request.Owner, () => Chunks(Db.Area(request.AreaID)));
+        public object Any(HideColorOnArea request) => TurnOff(request.Delay, request.Color, request.Owner, () => Chunks(Db.Area(request.AreaID)));
 
-        public object Any(HideColorOnAreaByName request) => Off(request.Delay, request.Color, request.Owner, () => Chunks(Db.Area(request.AreaName, request.StockroomName)));
+        public object Any(HideColorOnAreaByName request) => TurnOff(request.Delay, request.Color, request.Owner, () => Chunks(Db.Area(request.AreaName, request.StockroomName)));
 
-        public object Any(ShowArea request) => Light(true, null, request.Duration, () =>
+        public object Any(ShowArea request) => TurnOn(true, null, request.Duration, () =>
         {
             var area = Db.Area(request.AreaID);
             var count = area.NumberOfPixels;
@@ -48,19 +48,19 @@ namespace GoToLightAPI
                 At(area, i, 1, Grade(request.ColorStart, request.ColorStop, count > 1 ? (double)i / (count - 1) : 0), false, request.Owner));
         });
 
-        public object Any(Show request) => Light(request.Persistant, request.Delay, request.Duration, () =>
+        public object Any(Show request) => TurnOn(request.Persistant, request.Delay, request.Duration, () =>
             AtKeys(new[] { request.Key }, request.StockroomName, p => p.Width, request.Color, request.Blink, request.Owner));
 
-        public object Any(ShowMultiple request) => Light(request.Persistant, request.Delay, request.Duration, () =>
+        public object Any(ShowMultiple request) => TurnOn(request.Persistant, request.Delay, request.Duration, () =>
             AtKeys(request.Keys, request.StockroomName, p => p.Width, request.Color, request.Blink, request.Owner));
 
-        public object Any(ShowQuantity request) => Light(request.Persistant, request.Delay, request.Duration, () =>
+        public object Any(ShowQuantity request) => TurnOn(request.Persistant, request.Delay, request.Duration, () =>
             AtKeys(new[] { request.Key }, request.StockroomName, p => request.Quantity, request.Color, request.ForceBlink == true, request.Owner));
 
-        public object Any(ShowQuantityMultiple request) => Light(request.Persistant, request.Delay, request.Duration, () =>
+        public object Any(ShowQuantityMultiple request) => TurnOn(request.Persistant, request.Delay, request.Duration, () =>
             AtKeys(request.Keys, request.StockroomName, p => request.Quantity, request.Color, request.ForceBlink == true, request.Owner));
 
-        public object Any(Hide request) => Off(request.Delay, request.Color, request.Owner, () =>
+        public object Any(Hide request) => TurnOff(request.Delay, request.Color, request.Owner, () =>
             AtKeys(new[] { request.Key }, request.StockroomName, p => p.Width, null, false, null));
 
         public object Any(AllOff request) => Lookups.Run(() =>
@@ -70,7 +70,7 @@ namespace GoToLightAPI
             Later(request.Delay, () => controllers.AllOff(lcAddresses));
         });
 
-        public object Any(HideColor request) => Off(request.Delay, request.Color, request.Owner, () =>
+        public object Any(HideColor request) => TurnOff(request.Delay, request.Color, request.Owner, () =>
             request.StockroomName == null ? new[] { Whole(null) } : LCs(request.StockroomName).Select(Whole));
 
         public object Any(GetStatus request) => Controllers.Status();
@@ -89,7 +89,7 @@ namespace GoToLightAPI
                 throw new Exception("No chunk is on " + request.OldLCAddress);
         });
 
-        object Light(bool persistant, int? delay, int? duration, Func<IEnumerable<Light>> lights) => Lookups.Run(() =>
+        object TurnOn(bool persistant, int? delay, int? duration, Func<IEnumerable<Light>> lights) => Lookups.Run(() =>
         {
             var shown = lights().ToList();
             var controllers = Controllers;
@@ -101,7 +101,7 @@ namespace GoToLightAPI
             });
         });
 
-        object Off(int? delay, string color, string owner, Func<IEnumerable<Light>> ranges) => Lookups.Run(() =>
+        object TurnOff(int? delay, string color, string owner, Func<IEnumerable<Light>> ranges) => Lookups.Run(() =>
         {
             var hidden = ranges().ToList();
             var controllers = Controllers;

@@ -104,7 +104,7 @@ namespace ServiceStack
                 return;
             }
 
-            var service = (Service)ActivatorUtilities.CreateInstance(context.RequestServices, method.DeclaringType);
+            var service = (Service)Activator.CreateInstance(method.DeclaringType);
             service.Request = context.Request;
             var response = method.Invoke(service, new[] { request });
             foreach (var filter in responseFilters)

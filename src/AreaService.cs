@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Linq;
 using Dapper;
 using ServiceStack;
@@ -8,6 +7,9 @@ namespace GoToLightAPI
 {
     public class AreaService : Service
     {
+        const string InsertContent = "INSERT INTO AreaContent (AreaID, LCAddress, PixelStart, PixelStop, Pos, IsHeader, Reverse)"
+            + " VALUES (@AreaID, @LCAddress, @PixelStart, @PixelStop, @Pos, @IsHeader, @Reverse)";
+
         public object Any(GetAreas request) => Lookups.Query(() => Db.Areas(request.StockroomName));
 
         public object Any(AddArea request) => Lookups.Run(() =>
@@ -26,31 +28,34 @@ namespace GoToLightAPI
             Db.Execute("DELETE FROM Area; DELETE FROM AreaContent; DELETE FROM Position");
         });
 
-        public object Any(SaveArea request) => Lookups.Run(() => Save(Db, request.Area));
+        public object Any(SaveArea request) => Lookups.Run(() => Save(request.Area));
 
         public object Any(DefineAreas request) => Lookups.Run(() =>
         {
             foreach (var area in request.Areas)
-                Save(Db, area);
+                Save(area);
         });
 
         public object Any(AddNodeToArea request) => Lookups.Run(() =>
         {
-            Db.Execute("INSERT INTO AreaContent (AreaID, LCAddress, PixelStart, PixelStop, Pos, IsHeader, Reverse) VALUES (@AreaID, @LCAddress, @PixelStart, @PixelStop, @Index, 0, @Reverse)",
-                new { Db.Area(request.Area, request.StockroomName).AreaID, request.LCAddress, request.PixelStart, request.PixelStop, request.Index, request.Reverse });
+            Db.Execute(InsertContent, new AreaContent
+            {
+                AreaID = Db.Area(request.Area, request.StockroomName).AreaID, LCAddress = request.LCAddress,
+                PixelStart = request.PixelStart, PixelStop = request.PixelStop, Pos = request.Index, Reverse = request.Reverse
+            });
         });
 
-        static int Save(IDbConnection db, Area area)
+        int Save(Area area)
         {
             if (area.AreaID == 0)
-                area.AreaID = db.ExecuteScalar<int>("INSERT INTO Area (Label, StockroomID) VALUES (@Label, @StockroomID); SELECT last_insert_rowid()", area);
-            else if (db.Execute("UPDATE Area SET Label = @Label, StockroomID = @StockroomID WHERE AreaID = @AreaID", area) == 0)
+                area.AreaID = Db.ExecuteScalar<int>("INSERT INTO Area (Label, StockroomID) VALUES (@Label, @StockroomID); SELECT last_insert_rowid()", area);
+            else if (Db.Execute("UPDATE Area SET Label = @Label, StockroomID = @StockroomID WHERE AreaID = @AreaID", area) == 0)
                 throw new Exception("Area " + area.AreaID + " not found");
-            db.Execute("DELETE FROM AreaContent WHERE AreaID = @AreaID", area);
+            Db.Execute("DELETE FROM AreaContent WHERE AreaID = @AreaID", area);
             foreach (var content in area.Content ?? Enumerable.Empty<AreaContent>())
             {
                 content.AreaID = area.AreaID;
-                db.Execute("INSERT INTO AreaContent (AreaID, LCAddress, PixelStart, PixelStop, Pos, IsHeader, Reverse) VALUES (@AreaID, @LCAddress, @PixelStart, @PixelStop, @Pos, @IsHeader, @Reverse)", content);
+                Db.Execute(InsertContent, content);
             }
             return area.AreaID;
         }

@@ -41,7 +41,7 @@ namespace GoToLightAPI
         static List<Area> QueryAreas(this IDbConnection db, string where, object param)
         {
             var areas = db.Query<Area>("SELECT * FROM Area WHERE " + where, param).ToList();
-            var content = db.Query<AreaContent>("SELECT * FROM AreaContent ORDER BY Pos").ToLookup(c => c.AreaID);
+            var content = db.Query<AreaContent>("SELECT * FROM AreaContent WHERE AreaID IN @ids ORDER BY Pos", new { ids = areas.Select(a => a.AreaID) }).ToLookup(c => c.AreaID);
             areas.ForEach(a => a.Content = content[a.AreaID].ToList());
             return areas;
         }

@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 namespace GoToLightAPI
 {
     /// <summary>
-    /// Holds the endpoint and credentials for one named callback; the shown code only stores them.
+    /// Holds the endpoint and credentials for one named callback.
     /// </summary>
     public class Callback
     {

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 namespace GoToLightAPI
 {
     /// <summary>
-    /// BC is a list of strings kept per stockroom; the shown code does not use it.
+    /// BC lists the MAC addresses of the bus controllers assigned to the stockroom.
     /// </summary>
     public class Stockroom
     {

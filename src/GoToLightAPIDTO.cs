@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using ServiceStack;
-using GoToLightAPI;
-using System.Security.Cryptography;
 
 namespace GoToLightAPI
 {
